@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine's scene is one static world, so the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class DialogTests
+{
+    /// <summary>
+    /// Empties the scene and closes any dialog an earlier test left open.
+    /// </summary>
+    internal static void NewScene()
+    {
+        SceneManager.LoadScene(99);
+        Engine.RunFrame();
+        DialogManager.dialogIsDisplayed = false;
+    }
+
+    [Fact]
+    public void DialogTypesALetterAFrameContinuesThenCallsBackAndIgnoresASecondDialog()
+    {
+        NewScene();
+        GameObject box = new GameObject("DialogBox");
+        DialogManager manager = box.AddComponent<DialogManager>();
+        manager.dialogText = box.AddComponent<Text>();
+        manager.anim = box.AddComponent<Animator>();
+        manager.continueButton = new GameObject("Continue").AddComponent<Button>();
+        Engine.RunFrame();
+        int ended = 0;
+        manager.actionAtEnd = () => ended++;
+
+        manager.StartDialog(new Dialog { sentences = new[] { "Hi", "Bye" } });
+        manager.StartDialog(new Dialog { sentences = new[] { "Other" } });
+        Assert.Equal("H", manager.dialogText.text);
+        Assert.True(manager.anim.GetBool("IsOpen"));
+        Engine.RunFrame();
+        Assert.Equal("Hi", manager.dialogText.text);
+
+        manager.continueButton.onClick.Invoke();
+        Engine.RunFrame();
+        Engine.RunFrame();
+        Assert.Equal("Bye", manager.dialogText.text);
+        Assert.Equal(0, ended);
+
+        manager.continueButton.onClick.Invoke();
+        Assert.Equal(1, ended);
+        Assert.False(manager.anim.GetBool("IsOpen"));
+        Assert.False(DialogManager.dialogIsDisplayed);
+    }
+}
