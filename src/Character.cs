@@ -69,15 +69,15 @@ public class Character : MonoBehaviour
         lifePoint -= damage;
         float direction = isRight ? jumpForce : -jumpForce;
         
-        // Dies at zero or below; otherwise knocked back by jumpForce / 1.3 on both axes, e.g. 300
-        // / 1.3 ≈ 230.8.
+        // Dies at zero or below; otherwise knocked up and away, right when isRight, by jumpForce /
+        // 1.3 on both axes, e.g. 300 / 1.3 ≈ 230.8.
         if (lifePoint <= 0)
         {
             Die();
         }
         else
         {
-            GetComponent<Rigidbody2D>().AddForce(new Vector2((jumpForce / 1.3f), (jumpForce / 1.3f)));
+            GetComponent<Rigidbody2D>().AddForce(new Vector2((direction / 1.3f), (jumpForce / 1.3f)));
         }
 
         

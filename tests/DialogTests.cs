@@ -50,3 +50,39 @@ public class DialogTests
         Assert.False(DialogManager.dialogIsDisplayed);
     }
 }
+
+public class CharacterRuleTests
+{
+    [Fact]
+    public void ApplyDamageKnocksAwayFromTheHitSideWhileLifeIsLeftElseDies()
+    {
+        DialogTests.NewScene();
+        GameObject hit = new GameObject("Hit");
+        Rigidbody2D body = hit.AddComponent<Rigidbody2D>();
+        body.gravityScale = 0;
+        Character character = hit.AddComponent<Character>();
+        character.lifePoint = 3;
+        character.ApplyDamage(1, true);
+        Engine.RunFrame();
+        Assert.True(body.velocity.x > 0);
+        body.velocity = new Vector2(0, 0);
+        character.ApplyDamage(1, false);
+        Engine.RunFrame();
+        Assert.True(body.velocity.x < 0);
+        Assert.True(character.IsAlive());
+        character.ApplyDamage(1, false);
+        Assert.False(character.IsAlive());
+    }
+
+    [Fact]
+    public void EnemyStaysPutWithNoPlayerInTheScene()
+    {
+        DialogTests.NewScene();
+        GameObject enemy = new GameObject("Walker") { tag = "Ennemie" };
+        Rigidbody2D body = enemy.AddComponent<Rigidbody2D>();
+        enemy.AddComponent<Animator>();
+        enemy.AddComponent<EnnemieController>();
+        Engine.RunFrame();
+        Assert.Equal(0, body.velocity.x);
+    }
+}
