@@ -251,8 +251,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => parameters[name] = value;
 
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object value) ? (float)value : 0;
-
         public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && (bool)value;
     }
 }
