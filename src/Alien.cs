@@ -43,12 +43,12 @@ public class Alien : Character
             return;
         }
 
-        // talked makes the dialog fire only once; after it, the alien just keeps patrolling.
-        if (CheckCloseToTag("Player", distanceForDialog) && !talked)
+        // talked makes the dialog fire only once; after it, the alien just keeps patrolling. While
+        // another dialog is open, it keeps patrolling and talks once that one is closed.
+        if (CheckCloseToTag("Player", distanceForDialog) && !talked && !DialogManager.dialogIsDisplayed)
         {
             DialogManager dialogManager = FindObjectOfType<DialogManager>();
-            // Overwrites any earlier callback on the shared DialogManager, so only the last caller
-            // is notified at the end.
+            // No dialog is open, so no other caller's callback is overwritten.
             dialogManager.actionAtEnd = DialogFinished;
             dialogManager.StartDialog(dialog);
             isTalking = true;

@@ -22,7 +22,6 @@ public class LevelTests
     {
         Program.Start();
         DialogManager.dialogIsDisplayed = false;
-        Program.Play("wait 1");
         cat = GameObject.FindGameObjectWithTag("Player");
     }
 
@@ -138,8 +137,11 @@ public class LevelTests
     public void AlienTalksOnceWhenTheCatIsNearAndItsDoorOpensAtTheEnd()
     {
         GameObject door = GameObject.Find("Door");
+        Play("click Sign");
         Teleport(32);
-        Play("wait 30");
+        Play("wait 30", "click Continue", "click Continue");
+        Assert.True(door.activeSelf);
+        Play("wait 250");
         Assert.Equal("Greetings, little cat.", Text("DialogBox"));
         Play("click Continue", "click Continue");
         Assert.False(door.activeSelf);

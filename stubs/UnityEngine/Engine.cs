@@ -16,7 +16,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start where it is due, FixedUpdate, the physics step, Update, coroutines,
-        /// LateUpdate, then the destroys and a scene load asked for in the frame.
+        /// LateUpdate, then the destroys and a scene load asked for in the frame, whose scripts start
+        /// at once, so that they are ready for the host's next click.
         /// </summary>
         public static void RunFrame()
         {
@@ -32,6 +33,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             Input.EndFrame();
             SceneManager.LoadPending();
+            Behaviours().ForEach(StartOnce);
         }
 
         internal static List<GameObject> ActiveObjects()
