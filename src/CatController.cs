@@ -61,7 +61,7 @@ public class CatController : Character
         // stops.
         if (icy && grounded)
         {
-            GetComponent<Rigidbody2D>().AddForce(new Vector2(speed * iceForce, GetComponent<Rigidbody2D>().velocity.y));
+            GetComponent<Rigidbody2D>().AddForce(new Vector2(speed * iceForce, 0));
         }
         else
         {
