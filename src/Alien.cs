@@ -57,11 +57,11 @@ public class Alien : Character
             Transform playerTrans = GameObject.FindGameObjectWithTag("Player").transform;
 
             // Turn to face the player while talking.
-            if ((transform.position.x > playerTrans.position.x && IsFacingRight()))
+            if (transform.position.x > playerTrans.position.x && IsFacingRight())
             {
                 Flip();
             }
-            else if ((transform.position.x < playerTrans.position.x && !IsFacingRight()))
+            else if (transform.position.x < playerTrans.position.x && !IsFacingRight())
             {
                 Flip();
             }
@@ -73,12 +73,12 @@ public class Alien : Character
         transform.position = 
             Vector3.MoveTowards(transform.position, currentPoint.position, maxSpeed * Time.deltaTime);
 
-        if ((transform.position.x > currentPoint.position.x && IsFacingRight()))
+        if (transform.position.x > currentPoint.position.x && IsFacingRight())
         {
                 Flip();
         }
 
-        else if ((transform.position.x < currentPoint.position.x && !IsFacingRight())) 
+        else if (transform.position.x < currentPoint.position.x && !IsFacingRight()) 
         {
                 Flip();
         }

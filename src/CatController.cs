@@ -48,7 +48,7 @@ public class CatController : Character
             return;
         }
 
-        // Grounded when any collider on the ground layer lies within 0.2 units of groundCheck.
+        // Grounded when any collider on the ground layer lies within groundRadius of groundCheck.
         grounded = Physics2D.OverlapCircle(groundCheck.position, groundRadius, ground);
 
         float speed = Input.GetAxis("Horizontal");

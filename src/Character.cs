@@ -77,7 +77,7 @@ public class Character : MonoBehaviour
         }
         else
         {
-            GetComponent<Rigidbody2D>().AddForce(new Vector2((direction / 1.3f), (jumpForce / 1.3f)));
+            GetComponent<Rigidbody2D>().AddForce(new Vector2(direction / 1.3f, jumpForce / 1.3f));
         }
 
         
