@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Plays the example's level with the commands a player types, one test a job.
+/// Plays the example's level with the commands a player types, one test for each part of the game.
 /// </summary>
 public class LevelTests
 {
